@@ -180,8 +180,8 @@ public class GameManager : MonoBehaviour
 
     public void TriggerPause()
     {
-        // Calling this twice restores the original state, so PlayClic sets pause to false first,
-        // leaving it true only after the toggle.
+        // Calling this twice restores the original state, so PlayClic sets pause to true first,
+        // leaving the game running after the toggle.
         pause = !pause;
 
         if (pause)
@@ -205,7 +205,7 @@ public class GameManager : MonoBehaviour
     #region OnClic
     public void PlayClic()
     {
-        pause = false;
+        pause = true;
         TriggerPause();
     }
 

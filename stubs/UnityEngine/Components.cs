@@ -1,0 +1,75 @@
+// Stand-in for the Unity engine: cameras, animators, audio and the 2D physics types.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        // Each camera shows one half of a 1920 x 1080 split screen, orthographic, 10 units high.
+        private const float viewHeight = 10f;
+
+        public static Camera[] allCameras => Engine.components.OfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
+
+        public int pixelWidth => 1920;
+        public int pixelHeight => 540;
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 view = Quaternion.Euler(0, 0, -transform.rotation.eulerAngles.z) * (position - transform.position);
+            float pixelsPerUnit = pixelHeight / viewHeight;
+            return new Vector3(pixelWidth / 2f + view.x * pixelsPerUnit, pixelHeight / 2f + view.y * pixelsPerUnit, view.z);
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        // Nothing is drawn, so the state last asked for is all there is to see.
+        public string state { get; private set; }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer)
+        {
+            state = stateName;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void Pause()
+        {
+            isPlaying = false;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float mass = 1f;
+        public float gravityScale = 1f;
+
+        public void AddForce(Vector2 force)
+        {
+        }
+    }
+
+    public class BoxCollider2D : Behaviour
+    {
+        public Vector2 size = new Vector2(1, 1);
+    }
+
+    public class Collision2D
+    {
+        public GameObject gameObject { get; internal set; }
+    }
+}

@@ -26,7 +26,6 @@ public class Trash : MonoBehaviour
         }
         else if (col.gameObject.CompareTag("Bullet"))
         {
-            col.gameObject.GetComponent<Runner>().Fall();
             Fall();
         }
     }

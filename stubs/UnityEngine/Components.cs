@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: cameras, animators, audio and the 2D physics types.
+// Stand-in for the Unity engine: cameras, animators and audio.
 using System.Linq;
 
 namespace UnityEngine
@@ -50,26 +50,5 @@ namespace UnityEngine
         {
             isPlaying = false;
         }
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float mass = 1f;
-        public float gravityScale = 1f;
-
-        public void AddForce(Vector2 force)
-        {
-        }
-    }
-
-    public class BoxCollider2D : Behaviour
-    {
-        public Vector2 size = new Vector2(1, 1);
-    }
-
-    public class Collision2D
-    {
-        public GameObject gameObject { get; internal set; }
     }
 }

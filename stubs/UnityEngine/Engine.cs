@@ -14,7 +14,7 @@ namespace UnityEngine
         private static readonly List<(Object target, float due)> destroys = new List<(Object, float)>();
         private static float gameTime;
 
-        // One frame: pending Starts, Updates, coroutines, then the destroys that are due.
+        // One frame: pending Starts, physics, Updates, coroutines, then the destroys that are due.
         public static void Frame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
@@ -25,6 +25,10 @@ namespace UnityEngine
             {
                 behaviour.started = true;
                 Send(behaviour, "Start");
+            }
+            if (Time.deltaTime > 0)
+            {
+                Physics2D.Step(Time.deltaTime);
             }
             foreach (MonoBehaviour behaviour in behaviours.Where(b => b.started && Runs(b)))
             {

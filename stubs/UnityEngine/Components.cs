@@ -8,7 +8,7 @@ namespace UnityEngine
         // Each camera shows one half of a 1920 x 1080 split screen, orthographic, 10 units high.
         private const float viewHeight = 10f;
 
-        public static Camera[] allCameras => Engine.components.OfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
+        public static Camera[] allCameras => FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 
         public int pixelWidth => 1920;
         public int pixelHeight => 540;

@@ -47,8 +47,8 @@ namespace UnityEngine
 
         internal static void Step(float deltaTime)
         {
-            List<BoxCollider2D> boxes = Engine.components.OfType<BoxCollider2D>().Where(b => b.enabled && b.gameObject.activeInHierarchy).ToList();
-            foreach (Rigidbody2D body in Engine.components.OfType<Rigidbody2D>().Where(b => b.gameObject.activeInHierarchy).ToList())
+            List<BoxCollider2D> boxes = Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled).ToList();
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 body.velocity = new Vector2(body.velocity.x + body.force.x / body.mass * forceStep,
                     body.velocity.y + gravity * body.gravityScale * deltaTime + body.force.y / body.mass * forceStep);

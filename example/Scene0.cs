@@ -39,8 +39,6 @@ public static class Scene0
         ui.winRunner = Panel(ui.winMenu.transform, 300);
         ui.playButton = Panel(null, 100);
 
-        // GameManager goes before winScript: SetWin freezes time each frame, and winScript then lets
-        // the banner's second run.
         GameObject managerObject = Make(null, 0, 0);
         GameManager manager = managerObject.AddComponent<GameManager>();
         winScript win = managerObject.AddComponent<winScript>();

@@ -19,7 +19,7 @@ public class winScript : MonoBehaviour
         winManif.SetActive(!winner);
         winPolice.SetActive(winner);
         winMenu.SetActive(true);
-        // Freezes the game; Update briefly restores time scale to animate the banner.
+        // Freezes the game; Update animates the banner in unscaled time.
         Time.timeScale = 0f;
     }
 
@@ -37,11 +37,12 @@ public class winScript : MonoBehaviour
         // The protester banner is active exactly when the police banner is not.
         GameObject g = winManif.activeInHierarchy ? winManif : winPolice;
 
-        // The banner animates in real time even though the game is frozen, and time scale returns
-        // to 0 once the 1 second animation ends.
-        Time.timeScale = 1;
-        time += Time.deltaTime;
-        g.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), 360 * time * Time.deltaTime);
+        // The banner animates in real time even though the game is frozen, and stops once the
+        // 1 second animation ends.
+        if (time >= 1f)
+            return;
+        time += Time.unscaledDeltaTime;
+        g.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), 360 * time * Time.unscaledDeltaTime);
         // The scale grows linearly with time, reaching full size at 1 second.
         g.GetComponent<RectTransform>().localScale = new Vector3(time / 1f, time / 1f, time / 1f);
 

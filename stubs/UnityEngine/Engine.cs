@@ -17,6 +17,7 @@ namespace UnityEngine
         // One frame: pending Starts, physics, Updates, coroutines, then the destroys that are due.
         public static void Frame(float seconds)
         {
+            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             gameTime += Time.deltaTime;
 

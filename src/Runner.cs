@@ -48,12 +48,12 @@ public class Runner : MonoBehaviour
         //deffered animator
         countdown -= Time.deltaTime;
         // When countdown reaches 0, any slowdown, fall or shot state ends and both copies run
-        // again at start speed.
+        // again at start speed, or keep jumping until they land.
         if (countdown <= 0)
         {
             speed = startSpeed;
-            GetComponent<Animator>().CrossFade("run", 0, 0);
-            other.GetComponent<Animator>().CrossFade("run", 0, 0);
+            GetComponent<Animator>().CrossFade(isGrounded ? "run" : "jump", 0, 0);
+            other.GetComponent<Animator>().CrossFade(isGrounded ? "run" : "jump", 0, 0);
             tombe = false;
         }
 

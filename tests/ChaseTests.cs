@@ -40,6 +40,7 @@ public class ChaseTests
         Program.Run("copjump");
         Program.Run("wait 0.3");
         Assert.True(runner.transform.position.y > -2.8f && cop.transform.position.y > -2.8f);
+        Assert.Equal("jump", runner.GetComponent<Animator>().state);
 
         float rising = runner.GetComponent<Rigidbody2D>().velocity.y;
         Program.Run("jump");
@@ -48,6 +49,7 @@ public class ChaseTests
         Program.Run("wait 1.5");
         Assert.Equal(-3.4f, runner.transform.position.y, 0.01f);
         Assert.Equal(-3.4f, cop.transform.position.y, 0.01f);
+        Assert.Equal("run", cop.GetComponent<Animator>().state);
 
         Program.Run("shoot");
         Until(() => runner.tombe, 1);

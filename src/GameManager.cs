@@ -129,8 +129,11 @@ public class GameManager : MonoBehaviour
             return;
         }
 
+        if (!goodRunner.ShootBack())
+        {
+            return;
+        }
         cooldownThrow = timeBetweenThrow;
-        goodRunner.ShootBack();
 
         // The can spawns one unit behind the runner and is parented to camera 1's world.
         GameObject g = Instantiate(colaPrefab, goodRunner.transform.position + Vector3.left, Quaternion.identity);

@@ -111,19 +111,20 @@ public class Runner : MonoBehaviour
         shootSource.Play();
     }
 
-    public void ShootBack()
+    public bool ShootBack()
     {
         if (!isGrounded || tombe)
-            return;
+            return false;
 
         // A throw is ignored while a previous timed state is still running.
         if (countdown > 0)
-            return;
+            return false;
 
         speed = startSpeed / 1.5f;
         countdown = 0.7f;
         GetComponent<Animator>().CrossFade("ShootBack", 0, 0);
         other.GetComponent<Animator>().CrossFade("ShootBack", 0, 0);
+        return true;
     }
 
     private void OnCollisionEnter2D(Collision2D col)

@@ -116,11 +116,15 @@ public class ChaseTests
 
         Until(() => runner.tombe, 1);
         Assert.Equal(2.5f, runner.speed);
+        Program.Run("throw");
+        Assert.Equal(0, Program.Count<Throwable>());
         Program.Run("wait 0");
         Assert.Equal(0, Program.Count<Bullet>());
         Assert.Equal(5f, cop.speed);
         Program.Run("wait 0.8");
         Assert.Equal(5f, runner.speed);
+        Program.Run("throw");
+        Assert.Equal(1, Program.Count<Throwable>());
         Program.Run("shoot");
         Assert.Equal(1, Program.Count<Bullet>());
     }

@@ -33,7 +33,7 @@ public class Runner : MonoBehaviour
         transform.Translate(Vector3.right * speed * Time.deltaTime);
 
         // The runner counts as grounded only below y = -2.8.
-        isGrounded = !(transform.localPosition.y >= -2.8f);
+        isGrounded = transform.localPosition.y < -2.8f;
 
         shadow.transform.localPosition = new Vector3(transform.localPosition.x, -4.4f, 0.1f);
         otherShadow.transform.localPosition = new Vector3(other.transform.localPosition.x, -4.4f, 0.1f);

@@ -45,10 +45,5 @@ public class winScript : MonoBehaviour
         g.GetComponent<RectTransform>().Rotate(new Vector3(0, 0, 1), 360 * time * Time.unscaledDeltaTime);
         // The scale grows linearly with time, reaching full size at 1 second.
         g.GetComponent<RectTransform>().localScale = new Vector3(time / 1f, time / 1f, time / 1f);
-
-        if(time >= 1f)
-        {
-            Time.timeScale = 0;
-        }
     }
 }

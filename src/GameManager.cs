@@ -124,11 +124,6 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        if (!goodRunner.isGrounded)
-        {
-            return;
-        }
-
         if (!goodRunner.ShootBack())
         {
             return;
